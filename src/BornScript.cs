@@ -73,6 +73,11 @@ public class BornScript : MonoBehaviour
             return;
         }
 
+        // A finished interval is reset so the next one, drawn anew, begins with a spawn.
+        if (timer.isTimeFinished())
+        {
+            timer.reset();
+        }
         if (timer.startTimer(this.getBornFrequency()))
         {
             // Two caps: enemyLimit bounds the enemies alive at once, producingLimit bounds the

@@ -116,6 +116,9 @@ public class GameManager
 	}
 
 	public void doWinAction(){
+		if (isGameFinished) {
+			return;
+		}
 		isGameFinished = true;
 		bool showLevelsInfoPopup = false;
 		bool isPopupShown = false;
@@ -160,6 +163,9 @@ public class GameManager
 	}
 
 	public void doDeathAction(){
+		if (isGameFinished) {
+			return;
+		}
 		menuHintStatus = "death";
 		isGameFinished = true;
 		GameObject.Find ("RootUI").GetComponent<vapp_UIController> ().openDeathMenu ();

@@ -22,7 +22,7 @@ public class KillType : AbstractType
 
 	public override void checkWin(){
 		// Either target reaching its count wins; a count of zero disables that goal. Both can call
-		// doWinAction on the same kill.
+		// doWinAction on the same kill; GameManager runs only the first.
 		if (currentKillsCount >= killsCount && killsCount > 0) {
 			GameManager.instance.doWinAction ();
 		}

@@ -47,9 +47,8 @@ public class MoveScript : MonoBehaviour
         // Check grounding
         if (controller.isGrounded)
         {
-            // Y is not set by move, so only a nonzero X, or leftover gravity, triggers a move;
-            // pure Z motion is dropped.
-            if (m_MoveVector.x != 0 || m_MoveVector.y != 0)
+            // move sets X and Z, so either one being nonzero triggers a move.
+            if (m_MoveVector.x != 0 || m_MoveVector.z != 0)
             {
                 controller.SimpleMove(m_MoveVector);
                 m_MoveVector = Vector3.zero;

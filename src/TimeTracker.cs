@@ -33,8 +33,8 @@ public class TimeTracker : MonoBehaviour
 
 		text.text = TimerUtil.timeToString (time);
 
-		// Once time reaches zero this fires on every frame, so timerFinished runs repeatedly while
-		// the object stays active.
+		// Once time reaches zero this fires on every frame; GameManager ends a finished game only
+		// once.
 		if (time <= 0) {
 			GameManager.instance.timerFinished ();
 		}
