@@ -39,7 +39,7 @@ public static class Scenes
         built.Clear();
     }
 
-    public static GameObject obj(string name, GameObject parent = null, Vector3 position = default)
+    private static GameObject obj(string name, GameObject parent = null, Vector3 position = default)
     {
         GameObject gameObject = new GameObject(name);
         if (parent == null)

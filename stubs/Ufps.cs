@@ -23,12 +23,10 @@ public static class vp_Utility
 public class vp_DamageInfo
 {
     public float Damage;
-    public Transform Source;
 
     public vp_DamageInfo(float damage, Transform source)
     {
         Damage = damage;
-        Source = source;
     }
 }
 
