@@ -57,7 +57,7 @@ public class EnemyTests : GameTest
         attacker.SendMessage("beAgressiveMessage");
         Assert.True(attacker.GetComponent<Animator>().GetBool("aim"));
         float distance = Vector3.Distance(attacker.transform.position, player.transform.position);
-        EngineHost.run(10);
+        EngineHost.run(20);  // up to 5 s of aiming, then it runs or walks at the player
         Assert.True(Vector3.Distance(attacker.transform.position, player.transform.position) < distance - 3);
     }
 
