@@ -13,11 +13,26 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public Material[] materials = new Material[1];
+        private Material ownMaterial;
 
+        // As in the engine, the first read after an assignment gives this renderer its own copy,
+        // so a change to it stays on this object.
         public Material material
         {
-            get => materials[0];
-            set => materials[0] = value;
+            get
+            {
+                if (materials[0] != null && materials[0] != ownMaterial)
+                {
+                    ownMaterial = new Material { color = materials[0].color };
+                    materials[0] = ownMaterial;
+                }
+                return materials[0];
+            }
+            set
+            {
+                materials[0] = value;
+                ownMaterial = null;
+            }
         }
     }
 

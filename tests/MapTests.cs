@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 using Xunit;
 
@@ -17,9 +18,16 @@ public class MapTests : GameTest
         TextMesh title = find("Munich").GetComponentInChildren<TextMesh>();
         Assert.Equal("Munich", title.text);
         Assert.Equal(mission.defenceColor, title.color);
-        Assert.Same(mission.defenceIconMaterial, find("mission_Germany defence").GetComponent<MeshRenderer>().material);
-        Assert.Same(mission.attackIconMaterial, find("mission_Asia Front").GetComponent<MeshRenderer>().material);
-        Assert.Same(mission.battleIconMaterial, find("mission_Mosul battle").GetComponent<MeshRenderer>().material);
+        assertIconColour(mission.defenceIconMaterial, "mission_Germany defence");
+        assertIconColour(mission.attackIconMaterial, "mission_Asia Front");
+        assertIconColour(mission.battleIconMaterial, "mission_Mosul battle");
+    }
+
+    // The icons pulse their own copies of the goal type's material, so only its colour is kept, near enough.
+    private static void assertIconColour(Material goalType, string icon)
+    {
+        Color colour = find(icon).GetComponent<MeshRenderer>().material.color;
+        Assert.Equal(new[] { goalType.color.r, goalType.color.g, goalType.color.b }, new[] { colour.r, colour.g, colour.b }, (a, b) => Math.Abs(a - b) < 0.1f);
     }
 
     [Fact]

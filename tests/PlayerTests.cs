@@ -88,24 +88,32 @@ public class PlayerTests : GameTest
     [Fact]
     public void Animations_pulseScaleAndIconColour()
     {
+        for (int id = 14; id < 18; id++)
+        {
+            PlayerModel.instance.setLevelPassed(id);
+        }
         openMap();
-        Transform icon = find("mission_Germany defence").transform;
+        Transform icon = find("mission_Asia Front").transform;
         Material material = icon.GetComponent<MeshRenderer>().material;
-        float startColour = material.color.r;
+        float startColour = material.color.g;
         GameObject pulse = new GameObject("Pulse");
         pulse.AddComponent<SizeChangeAnimationScript>();
-        float biggest = 0, iconSmallest = 1, iconBiggest = 0, darkest = 1, brightestAfterDark = 0;
-        for (int frame = 0; frame < 150; frame++)
+        float biggest = 0, shrunkAfterBiggest = 0, iconSmallest = 1, iconBiggest = 0, darkest = 1, brightest = 0, brightestAfterDark = 0;
+        for (int frame = 0; frame < 300; frame++)
         {
             EngineHost.frame();
             biggest = Math.Max(biggest, pulse.transform.localScale.x);
+            shrunkAfterBiggest = Math.Max(shrunkAfterBiggest, biggest - pulse.transform.localScale.x);
             iconSmallest = Math.Min(iconSmallest, icon.localScale.x);
             iconBiggest = Math.Max(iconBiggest, icon.localScale.x);
-            darkest = Math.Min(darkest, material.color.r);
-            brightestAfterDark = Math.Max(brightestAfterDark, material.color.r - darkest);
+            darkest = Math.Min(darkest, material.color.g);
+            brightest = Math.Max(brightest, material.color.g);
+            brightestAfterDark = Math.Max(brightestAfterDark, material.color.g - darkest);
         }
-        Assert.True(biggest > 1.49f && pulse.transform.localScale.x < 1.2f);
+        Assert.True(biggest > 1.49f && shrunkAfterBiggest > 0.3f);
         Assert.True(iconSmallest < 0.995f && iconBiggest > 1.005f);
         Assert.True(darkest < startColour - 0.1f && brightestAfterDark > 0.2f);
+        // Each icon pulses its own material, so its colour stays near its start.
+        Assert.True(darkest > 0.3f && brightest < 0.7f);
     }
 }
