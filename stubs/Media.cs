@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine's media components (UnityEngine): no renderer or sound device runs
-// here, so materials, renderers, texts, textures, animators and audio sources only hold their values.
+// here, so materials, texts, textures, animators and audio sources only hold their values; a renderer copies its material on first read.
 using System.Collections.Generic;
 
 namespace UnityEngine
