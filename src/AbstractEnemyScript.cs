@@ -440,9 +440,7 @@ public abstract class AbstractEnemyScript : MonoBehaviour
     //проверяет если мы уже дохнем то делает доп действия
     protected bool checkIfDeadDoActions()
     {
-        // Uses 0.1 here against 0.01 elsewhere; health between them counts as dead for this check
-        // only.
-        if (health < 0.1f)
+        if (health < 0.01f)
         {
             if (!isDead)
             {
@@ -470,7 +468,7 @@ public abstract class AbstractEnemyScript : MonoBehaviour
         float maxDispersion = 1.5f;
         if (value < maxDispersion)
         {
-            maxDispersion = value;
+            maxDispersion = 1;
         }
         // Range is value plus or minus value/1.5, e.g. 3 gives 1 to 5; values under 1.5 give 0 to
         // 2*value.

@@ -305,6 +305,7 @@ public class EnemyScript : AbstractEnemyScript
                 if (checkIfTooCloseToPlayer())
                 {
                     doCommand("aim");
+                    return;
                 }
                 moveScript.move(moveScript.walkSpeed * 0.8f);
                 
@@ -350,6 +351,7 @@ public class EnemyScript : AbstractEnemyScript
                 if (checkIfTooCloseToPlayer())
                 {
                     doCommand("aim");
+                    return;
                 }
                 moveScript.move(moveScript.runSpeed);
                 if (timer.isTimeFinished())
@@ -434,9 +436,7 @@ public class EnemyScript : AbstractEnemyScript
     //атака
     protected void runOrWalkAimedForAttack()
     {
-        // Inclusive range on an exclusive int Range: percent 50 gives 51 of 100 outcomes for run;
-        // 0 still gives 1 in 100.
-        if (Random.Range(0, 100) <= runningAttacksPercent)
+        if (Random.Range(0, 100) < runningAttacksPercent)
         {
             doCommand("run");
         }
@@ -449,7 +449,7 @@ public class EnemyScript : AbstractEnemyScript
     public void buddieHitMessage()
     {
         //если жив, не в прицке, не бежит и не крадеццо
-        if (health >= 0.1f && !shootCommand && !runCommand && !walkAimedCommand)
+        if (health >= 0.01f && !shootCommand && !runCommand && !walkAimedCommand)
         {
             playerRevealed = true;
             if (keepPositionMode)
@@ -466,7 +466,7 @@ public class EnemyScript : AbstractEnemyScript
     protected override void ownHitMessage()
     {
         //если жив и не в прицеле
-        if (health >= 0.1f && !shootCommand)
+        if (health >= 0.01f && !shootCommand)
         {
             playerRevealed = true;
             if (keepPositionMode)

@@ -18,8 +18,8 @@ public class FreezeScript : MonoBehaviour
         InvokeRepeating("checkFreeze", 0f, 2.5f);
         if(!gameObject.activeSelf)
         {
-            // Objects that start inactive are treated as disabled by others and never activated by
-            // this script.
+            // Objects that start inactive are treated as disabled by others and not activated by
+            // this script until something else activates them.
             disabledFromOutside = true;
         }
     }
@@ -27,10 +27,14 @@ public class FreezeScript : MonoBehaviour
     protected void checkFreeze()
     {
         // Catches objects deactivated by other code while not frozen, so they stay off when the
-        // player comes near.
+        // player comes near, until other code activates them again.
         if (!freezed && !gameObject.activeSelf)
         {
             disabledFromOutside = true;
+        }
+        else if (gameObject.activeSelf)
+        {
+            disabledFromOutside = false;
         }
         if (isFreezeNeeded())
         {

@@ -93,19 +93,18 @@ public class MenuUIController : MonoBehaviour
 	{
 		if (goToIconClickPosition) {
 
-			// Clamp the target to the same bounds the camera is kept in; a clamped axis also
-			// resets the other axis to the current position.
+			// Clamp the target to the same bounds the camera is kept in.
 			if (iconClickPosition.x < -verticalHalfSize * mapResolution * resolution) {
-				iconClickPosition = new Vector3 (-verticalHalfSize * mapResolution * resolution, transform.position.y, transform.position.z);
+				iconClickPosition = new Vector3 (-verticalHalfSize * mapResolution * resolution, iconClickPosition.y, transform.position.z);
 			}
 			if (iconClickPosition.x > verticalHalfSize * mapResolution * resolution) {
-				iconClickPosition = new Vector3 (verticalHalfSize * mapResolution * resolution, transform.position.y, transform.position.z);
+				iconClickPosition = new Vector3 (verticalHalfSize * mapResolution * resolution, iconClickPosition.y, transform.position.z);
 			}
 			if (iconClickPosition.y > verticalHalfSize) {
-				iconClickPosition = new Vector3 (transform.position.x, verticalHalfSize, transform.position.z);
+				iconClickPosition = new Vector3 (iconClickPosition.x, verticalHalfSize, transform.position.z);
 			}
 			if (iconClickPosition.y < -verticalHalfSize) {
-				iconClickPosition = new Vector3 (transform.position.x, -verticalHalfSize, transform.position.z);
+				iconClickPosition = new Vector3 (iconClickPosition.x, -verticalHalfSize, transform.position.z);
 			}
 
 			// Speeds up by a factor of 100 over normal scrolling and stops once within 0.05 units.

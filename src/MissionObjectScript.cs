@@ -52,8 +52,12 @@ public class MissionObjectScript : MonoBehaviour
                 gameObject.SetActive(true);
             }
         }
+		if (level == null) {
+			// No level to show or start; Update would read it on every mission tap.
+			enabled = false;
+			return;
+		}
 		iconTitle = GetComponentInChildren<TextMesh>();
-		// Runs even when level is null, which then throws here.
 		iconTitle.text = level.place;
 		missionIcon = GetComponentInChildren<MissionIconScript>();
 		// The icon's name is what InputManager reports on touch; Update matches it back to this

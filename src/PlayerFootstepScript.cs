@@ -61,7 +61,7 @@ public class PlayerFootstepScript : MonoBehaviour
 		if (footstepSounds == null || footstepSounds.Count == 0)
 			return;
 
-		// Rerolls so the same clip never plays twice in a row when more than one exists; a null
+		// Rerolls so the same clip never plays twice in a row when another clip exists; a null
 		// entry ends the call silently.
 		do
 		{
@@ -69,7 +69,7 @@ public class PlayerFootstepScript : MonoBehaviour
 			if (m_SoundToPlay == null)
 				return;
 		}
-		while (m_SoundToPlay == m_LastPlayedSound && footstepSounds.Count > 1);
+		while (m_SoundToPlay == m_LastPlayedSound && footstepSounds.Exists(sound => sound != m_LastPlayedSound));
 
 		// Pitch is scaled by timeScale so steps sound lower in slow motion.
 		m_Audio.pitch = Random.Range(RandomPitch.x, RandomPitch.y) * Time.timeScale;

@@ -103,6 +103,15 @@ public class EnemyTests : GameTest
         player.transform.position = questEnemy.transform.position + new Vector3(0, 0, -10);
         EngineHost.run(3);
         Assert.False(questEnemy.activeSelf);
+
+        questEnemy.SetActive(true);  // the quest lets it back in; it freezes and wakes like the rest
+        EngineHost.run(3);
+        player.transform.position = far.transform.position;
+        EngineHost.run(3);
+        Assert.False(questEnemy.activeSelf);
+        player.transform.position = questEnemy.transform.position + new Vector3(0, 0, -10);
+        EngineHost.run(3);
+        Assert.True(questEnemy.activeSelf);
     }
 
     [Fact]

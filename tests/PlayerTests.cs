@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -43,8 +45,11 @@ public class PlayerTests : GameTest
         Assert.InRange(steps.pitch, 0.9f, 1.1f);
         bob.BobStepCallback();
         Assert.NotSame(first, steps.clip);
+        PlayerFootstepScript footsteps = camera.GetComponent<PlayerFootstepScript>();
+        footsteps.footstepSounds = new List<AudioClip> { steps.clip, steps.clip };
+        Assert.True(Task.Run(() => bob.BobStepCallback()).Wait(2000));  // one clip listed twice ends
 
-        camera.GetComponent<PlayerFootstepScript>().footstepSounds.Clear();
+        footsteps.footstepSounds.Clear();
         steps.clip = null;
         bob.BobStepCallback();
         Assert.Null(steps.clip);
