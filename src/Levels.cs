@@ -74,10 +74,8 @@ public class Levels
         newLevel.startPosition = new Vector3(200, 15.8f, 268);
         newLevel.startRotation = new Vector3(0, 180, 0);
         // Unlocked by the level three places earlier, e.g. 3 - 3 = 0, so "Mediteranian front"
-        // needs "Germany defence". The offset equals PlayerModel.unlockNextLevelsNumber but is
-        // written as a literal, so the two must be kept in step by hand. Levels 0 to 2 set no
-        // unlocker.
-        newLevel.unlockerLevelId = levelNumber-3;
+        // needs "Germany defence". Levels 0 to 2 set no unlocker.
+        newLevel.unlockerLevelId = levelNumber - PlayerModel.unlockNextLevelsNumber;
         levelNameMap.Add(levelNumber, name);
         levels.Add(name, newLevel);
         levelNumber++;
@@ -88,7 +86,7 @@ public class Levels
         newLevel.hintMessage = "Kill all enemies to win";
         newLevel.startPosition = new Vector3(771,3.7f,959);
         newLevel.startRotation = new Vector3(0, 180, 0);
-        newLevel.unlockerLevelId = levelNumber - 3;
+        newLevel.unlockerLevelId = levelNumber - PlayerModel.unlockNextLevelsNumber;
         levelNameMap.Add(levelNumber, name);
         levels.Add(name, newLevel);
         levelNumber++;
@@ -99,7 +97,7 @@ public class Levels
         newLevel.hintMessage = "Stay alive before help from our forces";
         newLevel.startPosition = new Vector3(-90,39.6f,-202);
         newLevel.startRotation = new Vector3(0, 172, 0);
-        newLevel.unlockerLevelId = levelNumber - 3;
+        newLevel.unlockerLevelId = levelNumber - PlayerModel.unlockNextLevelsNumber;
         newLevel.gameDuration = 110;
         levelNameMap.Add(levelNumber, name);
         levels.Add(name, newLevel);
@@ -111,7 +109,7 @@ public class Levels
         newLevel.hintMessage = "Find and capture enemy flag";
         newLevel.startPosition = new Vector3(839, 0.8f, 922);
         newLevel.startRotation = new Vector3(0, 180, 0);
-        newLevel.unlockerLevelId = levelNumber - 3;
+        newLevel.unlockerLevelId = levelNumber - PlayerModel.unlockNextLevelsNumber;
         levelNameMap.Add(levelNumber, name);
         levels.Add(name, newLevel);
         levelNumber++;
@@ -122,7 +120,7 @@ public class Levels
         newLevel.hintMessage = "Stay alive before help from our forces";
         newLevel.startPosition = new Vector3(357, 7.5f, 23);
         newLevel.startRotation = new Vector3(0, 50, 0);
-        newLevel.unlockerLevelId = levelNumber - 3;
+        newLevel.unlockerLevelId = levelNumber - PlayerModel.unlockNextLevelsNumber;
         newLevel.gameDuration = 170;
         levelNameMap.Add(levelNumber, name);
         levels.Add(name, newLevel);
@@ -134,7 +132,7 @@ public class Levels
         newLevel.hintMessage = "Find sniper and good position to kill all enemies";
         newLevel.startPosition = new Vector3(30, 51, -89);
         newLevel.startRotation = new Vector3(0, 4.5f, 0);
-        newLevel.unlockerLevelId = levelNumber - 3;
+        newLevel.unlockerLevelId = levelNumber - PlayerModel.unlockNextLevelsNumber;
         levelNameMap.Add(levelNumber, name);
         levels.Add(name, newLevel);
         levelNumber++;
@@ -145,7 +143,7 @@ public class Levels
         newLevel.hintMessage = "Find and capture enemy flag";
         newLevel.startPosition = new Vector3(969, 0.7f, 654);
         newLevel.startRotation = new Vector3(0, 273, 0);
-        newLevel.unlockerLevelId = levelNumber - 3;
+        newLevel.unlockerLevelId = levelNumber - PlayerModel.unlockNextLevelsNumber;
         levelNameMap.Add(levelNumber, name);
         levels.Add(name, newLevel);
         levelNumber++;
@@ -156,7 +154,7 @@ public class Levels
         newLevel.hintMessage = "Kill all enemies to win";
         newLevel.startPosition = new Vector3(215.8f, -4, 753);
         newLevel.startRotation = new Vector3(0, 273, 0);
-        newLevel.unlockerLevelId = levelNumber - 3;
+        newLevel.unlockerLevelId = levelNumber - PlayerModel.unlockNextLevelsNumber;
         levelNameMap.Add(levelNumber, name);
         levels.Add(name, newLevel);
         levelNumber++;
@@ -167,7 +165,7 @@ public class Levels
         newLevel.hintMessage = "Stay alive before help from our forces";
         newLevel.startPosition = new Vector3(844, 0.1f, 474);
         newLevel.startRotation = new Vector3(0, 2, 0);
-        newLevel.unlockerLevelId = levelNumber - 3;
+        newLevel.unlockerLevelId = levelNumber - PlayerModel.unlockNextLevelsNumber;
         newLevel.gameDuration = 200;
         levelNameMap.Add(levelNumber, name);
         levels.Add(name, newLevel);
@@ -179,7 +177,7 @@ public class Levels
         newLevel.hintMessage = "Kill all enemies to win";
         newLevel.startPosition = new Vector3(216, -5, 410);
         newLevel.startRotation = new Vector3(0, -90, 0);
-        newLevel.unlockerLevelId = levelNumber - 3;
+        newLevel.unlockerLevelId = levelNumber - PlayerModel.unlockNextLevelsNumber;
         levelNameMap.Add(levelNumber, name);
         levels.Add(name, newLevel);
         levelNumber++;
@@ -190,7 +188,7 @@ public class Levels
         newLevel.hintMessage = "Find and capture enemy 3 flags";
         newLevel.startPosition = new Vector3(980.09f,0.7f,861.57f);
         newLevel.startRotation = new Vector3(0, -16, 0);
-        newLevel.unlockerLevelId = levelNumber - 3;
+        newLevel.unlockerLevelId = levelNumber - PlayerModel.unlockNextLevelsNumber;
         // flagsCount must match the number promised in hintMessage, as here with 3.
         newLevel.flagsCount = 3;
         levelNameMap.Add(levelNumber, name);
@@ -203,7 +201,7 @@ public class Levels
         newLevel.hintMessage = "Stay alive before help from our forces";
         newLevel.startPosition = new Vector3(216.6f,27.1f,114.3f);
         newLevel.startRotation = new Vector3(0, 112, 0);
-        newLevel.unlockerLevelId = levelNumber - 3;
+        newLevel.unlockerLevelId = levelNumber - PlayerModel.unlockNextLevelsNumber;
         newLevel.gameDuration = 170;
         levelNameMap.Add(levelNumber, name);
         levels.Add(name, newLevel);
@@ -215,7 +213,7 @@ public class Levels
         newLevel.hintMessage = "Find and capture 4 enemy flags";
         newLevel.startPosition = new Vector3(141.8f, -5, 480.37f);
         newLevel.startRotation = new Vector3(0, 180, 0);
-        newLevel.unlockerLevelId = levelNumber - 3;
+        newLevel.unlockerLevelId = levelNumber - PlayerModel.unlockNextLevelsNumber;
         newLevel.flagsCount = 4;
         levelNameMap.Add(levelNumber, name);
         levels.Add(name, newLevel);
@@ -227,7 +225,7 @@ public class Levels
         newLevel.hintMessage = "Stay alive before help from our forces";
         newLevel.startPosition = new Vector3(697, 7.8f, 836);
         newLevel.startRotation = new Vector3(0, 309.8f, 0);
-        newLevel.unlockerLevelId = levelNumber - 3;
+        newLevel.unlockerLevelId = levelNumber - PlayerModel.unlockNextLevelsNumber;
         newLevel.gameDuration = 300;
         levelNameMap.Add(levelNumber, name);
         levels.Add(name, newLevel);
@@ -239,7 +237,7 @@ public class Levels
         newLevel.hintMessage = "Kill all enemies to win";
         newLevel.startPosition = new Vector3(797.9f, 0.8f, 768.05f);
         newLevel.startRotation = new Vector3(0, 1, 0);
-        newLevel.unlockerLevelId = levelNumber - 3;
+        newLevel.unlockerLevelId = levelNumber - PlayerModel.unlockNextLevelsNumber;
         levelNameMap.Add(levelNumber, name);
         levels.Add(name, newLevel);
         levelNumber++;

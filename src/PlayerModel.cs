@@ -7,7 +7,7 @@ public class PlayerModel
     private int achievedLevel;
 
     /// <summary>
-    /// How far ahead of a passed level unlocks reach. Levels uses the same distance of 3.
+    /// How far ahead of a passed level unlocks reach; Levels sets each unlocker this far back.
     /// </summary>
     public static int unlockNextLevelsNumber = 3;
 
