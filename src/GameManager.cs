@@ -65,8 +65,8 @@ public class GameManager
 		}
 	}
 
-	public static void startGame(vp_FPPlayerEventHandler vp_FPPlayerEventHandler) {
-		playerEventHandler = vp_FPPlayerEventHandler;
+	public static void startGame(vp_FPPlayerEventHandler eventHandler) {
+		playerEventHandler = eventHandler;
 		GameManager.instance.menuHintStatus = "default";
 		NativeController.trackEvent ("level start " + GameManager.instance.currentLevel.id);
 	}
