@@ -134,7 +134,7 @@ public abstract class AbstractEnemyScript : MonoBehaviour
     public void doDeathAction()
     {
         // Keeps only the yaw so the body stays upright while dying, even if aiming had pitched it.
-        thisTransform.rotation = UnityEngine.Quaternion.Euler(new UnityEngine.Vector3(0, thisTransform.rotation.eulerAngles.y, 0));
+        thisTransform.rotation = Quaternion.Euler(new Vector3(0, thisTransform.rotation.eulerAngles.y, 0));
         updateAnimator();
         if (!dieEventsSent)
         {

@@ -11,8 +11,7 @@ public class EnemyRemovePositionScript : MonoBehaviour
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
-        Collider enemy = other.GetComponent<Collider>();
-        if(enemy.gameObject.tag == "Enemy")
+        if(other.gameObject.tag == "Enemy")
         {
             other.gameObject.SendMessage("removedByPosition");
         }

@@ -14,12 +14,11 @@ public class EnterEventSender : MonoBehaviour
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
-        Collider enemy = other.GetComponent<Collider>();
-        if(enemy.gameObject.tag == "Enemy")
+        if(other.gameObject.tag == "Enemy")
         {
             GameManager.instance.enterPositionEvent("Enemy");
         }
-        else if(enemy.gameObject.tag == "Player")
+        else if(other.gameObject.tag == "Player")
         {
             if (playerEntered)
             {

@@ -14,18 +14,14 @@ public class GameLevelLoader : MonoBehaviour
 
     private void loadResource(string name)
     {
-        Object asset;
-        asset = Resources.Load(name);
-        GameObject fab = (GameObject)Instantiate(asset);
+        GameObject fab = (GameObject)Instantiate(Resources.Load(name));
         fab.SetActive(true);
     }
 
     private void loadLevel(Level level)
     {
-        Object asset;
         // Instantiate throws if no prefab exists under that name.
-        asset = Resources.Load("Levels/"+level.place);
-        GameObject fab = (GameObject)Instantiate(asset);
+        GameObject fab = (GameObject)Instantiate(Resources.Load("Levels/"+level.place));
         fab.SetActive(true);
     }
 }

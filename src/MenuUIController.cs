@@ -62,7 +62,7 @@ public class MenuUIController : MonoBehaviour
 
 		// Aspect ratio widens the horizontal scroll limit, e.g. 16:9 gives 0.93 * 1.85 * 1.78 ≈
 		// 3.06.
-		resolution = (float)Screen.width/(float)Screen.height;
+		resolution = (float)Screen.width/Screen.height;
 		if (GameManager.instance.menuHintStatus == "win") {
 			hintText.text = winHintText;
 			NativeController.showInterstitial ();
