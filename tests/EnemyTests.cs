@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 12 to 14: enemy soldiers, their death, freezing and removal.
+// Enemy soldiers, their death, freezing and removal.
 public class EnemyTests : GameTest
 {
     private static bool seen(GameObject enemy, string flag, float seconds)

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5 to 11: a level from its start to the win or death and back to the map.
+// A level from its start to the win or death and back to the map.
 public class LevelTests : GameTest
 {
     [Fact]

@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 4: the world map scene.
+// The world map scene.
 public class MapTests : GameTest
 {
     [Fact]

@@ -4,7 +4,7 @@ using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
-// Jobs 15 to 17: music, the player's footsteps, zoom and crouch, and the animations.
+// Music, the player's footsteps, zoom and crouch, and the animations.
 public class PlayerTests : GameTest
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 18 to 22: ads, sharing, the debug overlay, progress and the level catalog; and the timer
+// Ads, sharing, the debug overlay, progress and the level catalog; and the timer
 // that the enemies, spawners and the level clock run on.
 public class ServiceTests : GameTest
 {
